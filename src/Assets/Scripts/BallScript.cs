@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks the mouse for the paw.
+public class BallScript : MonoBehaviour
+{
+}
