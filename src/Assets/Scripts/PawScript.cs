@@ -43,8 +43,7 @@ public class PawScript : MonoBehaviour
         {
             Vector3 mousePos = Input.mousePosition;
             mousePos.z = distanceToCamera;
-            Vector3 worldPos = Vector3.Lerp(this.transform.position, Camera.main.ScreenToWorldPoint(mousePos), Time.deltaTime * 10);
-            this.transform.position = worldPos;
+            this.transform.position = Vector3.Lerp(this.transform.position, Camera.main.ScreenToWorldPoint(mousePos), Time.deltaTime * 10);
 
             if (Input.GetMouseButtonDown(0))
             {
